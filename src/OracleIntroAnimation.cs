@@ -34,6 +34,12 @@ namespace APoM
             // Registered in Start, so Play must not be called before this has run, or the first
             // state exit is missed.
             CharacterLookup.Instance.Guide.AddStateMachineListener(this);
+
+            // A new game plays the intro as the scene starts.
+            if (!StoryManager.DAO.isIntroComplete)
+            {
+                Play();
+            }
         }
 
         private void OnDestroy()
