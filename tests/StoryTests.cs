@@ -77,13 +77,13 @@ public class StoryTests
         Scene.Step();
 
         PoolDAO pool = ApplicationManager.Instance.PlayerSessionDAO.Pool;
-        Assert.Equal(ApplicationManager.Instance.StoryDAO.Stories.Keys, StoryManager.DAO.unlockedStories);
-        Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, pool.CollectedRocks);
-        Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, pool.PlacedCrystals);
+        Assert.True(StoryManager.DAO.unlockedStories.SetEquals(ApplicationManager.Instance.StoryDAO.Stories.Keys));
+        Assert.True(pool.CollectedRocks.SetEquals(new[] { 0, 1, 2, 3, 4, 5 }));
+        Assert.True(pool.PlacedCrystals.SetEquals(new[] { 0, 1, 2, 3, 4, 5 }));
         Assert.True(pool.ForceAllPlayed);
         Assert.Empty(Firefly.AllFireflies);
-        Assert.Equal(new[] { ItemType.Candle, ItemType.Net, ItemType.Hammer, ItemType.FishingRod }, StoryManager.Instance.Inventory);
-        Assert.Equal(new[] { "Cave", "Guide's Hut", "Rockpool" }, ApplicationManager.Instance.PlayerSessionDAO.Map.discoveredPins);
+        Assert.True(StoryManager.Instance.Inventory.SetEquals(new[] { ItemType.Candle, ItemType.Net, ItemType.Hammer, ItemType.FishingRod }));
+        Assert.True(ApplicationManager.Instance.PlayerSessionDAO.Map.discoveredPins.SetEquals(new[] { "Cave", "Guide's Hut", "Rockpool" }));
     }
 
     [Fact]
