@@ -14,7 +14,6 @@ public class ExampleScene
     public Camera camera;
     public GameHud hud;
     public Player player;
-    public ThirdPersonCharacter character;
     public Animator playerAnimator;
     public Rigidbody body;
     public CapsuleCollider capsule;
@@ -51,9 +50,9 @@ public class ExampleScene
         scene.capsule = playerObject.AddComponent<CapsuleCollider>();
         scene.playerAnimator = playerObject.AddComponent<Animator>();
         scene.audio = playerObject.AddComponent<AudioSource>();
-        scene.character = playerObject.AddComponent<ThirdPersonCharacter>();
-        SetSerialized(scene.character, "m_zeroFrictionMat", scene.zeroFriction);
-        SetSerialized(scene.character, "m_maxFrictionMat", scene.maxFriction);
+        ThirdPersonCharacter character = playerObject.AddComponent<ThirdPersonCharacter>();
+        SetSerialized(character, "m_zeroFrictionMat", scene.zeroFriction);
+        SetSerialized(character, "m_maxFrictionMat", scene.maxFriction);
         scene.player = playerObject.AddComponent<Player>();
         playerObject.AddComponent<ThirdPersonUserControl>();
         scene.player._candle = Tool("Candle");
@@ -64,7 +63,7 @@ public class ExampleScene
         scene.player._notebook = Tool("Notebook");
         scene.player._questLog = Tool("QuestLog");
         FootstepAudioManager footsteps = playerObject.AddComponent<FootstepAudioManager>();
-        footsteps._thirdPersonCharacter = scene.character;
+        footsteps._thirdPersonCharacter = character;
         footsteps._footstepWoodAudioClip = new AudioClip { name = "wood step" };
         footsteps._footstepStoneAudioClip = new AudioClip { name = "stone step" };
         footsteps._terrainTextureInfoList.Add(new FootstepAudioManager.TerrainTextureInfo { indexArray = new[] { 0 }, audioClip = new AudioClip { name = "grass step" } });

@@ -76,14 +76,14 @@ namespace UnityEngine
             }
             foreach (Coroutine coroutine in s_coroutines.ToArray())
             {
-                s_coroutines.Remove(coroutine);
-                if (IsRunning(coroutine.Owner) && coroutine.Frame < s_frame && Time.time >= coroutine.ResumeTime)
+                if (!IsRunning(coroutine.Owner))
                 {
-                    Resume(coroutine);
+                    s_coroutines.Remove(coroutine);
                 }
-                else if (IsRunning(coroutine.Owner))
+                else if (coroutine.Frame < s_frame && Time.time >= coroutine.ResumeTime)
                 {
-                    s_coroutines.Add(coroutine);
+                    s_coroutines.Remove(coroutine);
+                    Resume(coroutine);
                 }
             }
 
