@@ -59,7 +59,8 @@ namespace APoM
             // hide the hud
             GameHud.Instance.HideHud();
 
-            // play the greeting anim
+            // play the greeting anim; an exit from before it does not count
+            m_isStateExit = false;
             CharacterLookup.Instance.Guide.Greet();
 
             yield return new WaitForSeconds(0.75f);

@@ -8,6 +8,8 @@ public class OracleTests
     public void NewGamePlaysTheIntroUntilTheIntroductionStarts()
     {
         ExampleScene scene = TestScene.New(false);
+        // A walk state left before the greeting does not end the wait for it.
+        ExampleScene.ExitState(new OracleWalkState(), scene.guideAnimator);
         Scene.Step();
         Assert.Equal(PlayerMovementController.MovementMode.Locked, PlayerMovementController.movementMode);
         Assert.False(scene.hud.gameObject.activeSelf);
@@ -17,6 +19,7 @@ public class OracleTests
         Assert.Equal(0f, TestScene.Yaw(scene.player));
         ExampleScene.Run(0.6f);
         Assert.Equal(33.69f, TestScene.Yaw(scene.player), 1);
+        Assert.False(scene.guide.IsWalking);
 
         ExampleScene.ExitState(new OracleGreetingsState(), scene.guideAnimator);
         Scene.Step();
