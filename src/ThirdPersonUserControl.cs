@@ -84,7 +84,7 @@ namespace APoM
                 }
                 else if (!m_touchStartedOnUI)
                 {
-                    Vector2 character = (Vector2)Camera.main.WorldToScreenPoint(transform.position);
+                    Vector2 character = Camera.main.WorldToScreenPoint(transform.position);
 
                     Vector2 direction = status.Position - character;
                     direction.x = Mathf.Clamp(direction.x, -_inputMaxDistance, _inputMaxDistance);
