@@ -120,8 +120,7 @@ namespace APoM
                         item.ForceCatch();
                     }
 
-                    ItemType candle = GenericUtils.ParseEnum<ItemType>("Candle", true);
-                    StoryManager.Instance.Inventory.Add(candle);
+                    StoryManager.Instance.Inventory.Add(GenericUtils.ParseEnum<ItemType>("Candle", true));
                 }
 
                 if (Cheats.ForceTools)
